@@ -1,0 +1,5 @@
+public enum Achievement
+{
+    UpgradeTank,
+    HatchEgg
+}

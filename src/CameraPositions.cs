@@ -1,0 +1,7 @@
+public enum CameraPositions
+{
+    MainMenu,
+    Fishtank,
+    Eggs,
+    Feed
+}

@@ -1,0 +1,6 @@
+public enum CrossPromoType
+{
+    None,
+    Monkey,
+    Ice
+}

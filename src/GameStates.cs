@@ -1,0 +1,6 @@
+public enum GameStates
+{
+    Menu,
+    Game,
+    Pause
+}
