@@ -407,6 +407,7 @@ public class EOR_UI : MonoBehaviour {
 				expSlider.value = eggExpFillBiasCurve.Evaluate(newFillAmount);
 				expText.text = currentEXP.ToString() + "/" + maxEggXP.ToString();
 				scoreTextVal = Mathf.FloorToInt(currentScore * (1.0f - tVal));
+				scoreBannerText.text = scoreTextVal.ToString();
 
 				AudioController.Play("UI_ScoreTick");
 

@@ -56,7 +56,10 @@ public class EndOfRoundTests : SceneTests
         EndRound(200);
         eor.Init();
         eor.StartScoreTick();
-        Frames(30);
+        Frames(5);
+        Assert.InRange(int.Parse(TextOf("Score Banner/Score")), 1, 199);
+        Frames(25);
+        Assert.Equal("0", TextOf("Score Banner/Score"));
 
         Assert.Equal("200/1000", TextOf("EOR_UI/Egg XP"));
         Assert.Equal(0.2f, Find("Egg Progress").GetComponent<Slider>().value, 3);
