@@ -10,8 +10,6 @@ using Object = UnityEngine.Object;
 
 public static class Scene
 {
-    public const float Width = 1080f, Height = 1920f;
-
     /// <summary>
     /// A field of the type or of a base type, private and static ones included.
     /// </summary>

@@ -10,10 +10,7 @@ public static class IAPManager
     private static readonly Dictionary<string, KeyValuePair<string, int>> products = new Dictionary<string, KeyValuePair<string, int>>
     {
         { "coins_small", new KeyValuePair<string, int>("$0.99", 1000) },
-        { "coins_large", new KeyValuePair<string, int>("$4.99", 6000) },
-        { "egg_rare", new KeyValuePair<string, int>("$1.99", 1) },
-        { "egg_epic", new KeyValuePair<string, int>("$3.99", 1) },
-        { "mega_chest", new KeyValuePair<string, int>("$9.99", 1) }
+        { "egg_rare", new KeyValuePair<string, int>("$1.99", 1) }
     };
 
     public static AppStore store = new AppStore();
