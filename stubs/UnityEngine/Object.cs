@@ -14,6 +14,7 @@ namespace UnityEngine
         internal static readonly List<Object> live = new List<Object>();
         internal static readonly List<Object> pendingDestroy = new List<Object>();
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
         internal bool destroyed;
 
         public virtual string name { get; set; }
@@ -63,7 +64,7 @@ namespace UnityEngine
             Type type = value?.GetType();
             if (type != null && type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly)
             {
-                value = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
+                value = ShallowCopy(value);
                 RemapFields(value, map);
             }
             return value;
@@ -90,7 +91,7 @@ namespace UnityEngine
         public static Object[] FindObjectsOfType(Type type, bool includeInactive) =>
             live.Where(o => type.IsInstanceOfType(o) && (includeInactive || ((o as GameObject) ?? ((Component)o).gameObject).activeInHierarchy)).ToArray();
 
-        internal static Object Clone(Object o) => (Object)o.MemberwiseClone();
+        internal static object ShallowCopy(object o) => memberwiseClone.Invoke(o, null);
     }
 
     public sealed class GameObject : Object
@@ -163,7 +164,7 @@ namespace UnityEngine
             map[this] = copy;
             foreach (Component c in components)
             {
-                Component clone = (Component)Clone(c);
+                Component clone = (Component)ShallowCopy(c);
                 clone.Reset(copy);
                 copy.components.Add(clone);
                 live.Add(clone);
