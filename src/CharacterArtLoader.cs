@@ -66,9 +66,12 @@ public static class CharacterArtLoader
         return Characters[index];
     }
 
+    /// <summary>
+    /// The first character when the saved name is not found, as the main menu shows it.
+    /// </summary>
     public static CharacterLoaderScriptable GetSelectedCharacter()
     {
-        return GetArtObj(PlayerPrefs.GetString("selectedCharacter"));
+        return GetArtObj(PlayerPrefs.GetString("selectedCharacter")) ?? GetArtObj(0);
     }
 
     public static bool GetRarityHasRemainingCharacter(Egg.Rarity rarity)

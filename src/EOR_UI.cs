@@ -252,13 +252,13 @@ public class EOR_UI : MonoBehaviour {
 
 		// Art is built once and reused, and rebuilt only when the selected character changes.
 		if (artObj == null) {
-			artObj = ((GameObject)Instantiate(CharacterArtLoader.GetArtObj(PlayerPrefs.GetString("selectedCharacter")).artObj.gameObject, fishContainer, false)).GetComponent<CharacterArt>();
+			artObj = ((GameObject)Instantiate(CharacterArtLoader.GetSelectedCharacter().artObj.gameObject, fishContainer, false)).GetComponent<CharacterArt>();
 			IcyUtils.ChangeLayersRecursively(artObj.gameObject, gameObject.layer);
 		}
 		// Check to see if the current character art is correct
 		else if (artObj.name != PlayerPrefs.GetString ("selectedCharacter")) {
 			Destroy (artObj.gameObject);
-			artObj = ((GameObject)Instantiate(CharacterArtLoader.GetArtObj(PlayerPrefs.GetString("selectedCharacter")).artObj.gameObject, fishContainer, false)).GetComponent<CharacterArt>();
+			artObj = ((GameObject)Instantiate(CharacterArtLoader.GetSelectedCharacter().artObj.gameObject, fishContainer, false)).GetComponent<CharacterArt>();
 			IcyUtils.ChangeLayersRecursively(artObj.gameObject, gameObject.layer);
 		}
 		// Set progression to uneaten state
@@ -278,8 +278,8 @@ public class EOR_UI : MonoBehaviour {
     }
 
     /// <summary>
-    /// A score of 50 or more always shows the insert. Below that, the field counter is incremented
-    /// and stored. The insert shows while the stored value is 3 or less, and the stored counter is
+    /// A score of 50 or more always shows the insert. Below that, the stored counter is incremented
+    /// and stored again. The insert shows while the stored value is 3 or less, and the stored counter is
     /// then reset to 0.
     /// </summary>
     public void IsShowInsert(int score)
@@ -298,7 +298,7 @@ public class EOR_UI : MonoBehaviour {
         }
         else
         {
-            gameNum = gameNum+1;
+            gameNum = PlayerPrefs.GetInt("gameNum")+1;
             PlayerPrefs.SetInt("gameNum", gameNum);
             if (PlayerPrefs.GetInt("gameNum") <= 3)
             {

@@ -47,7 +47,7 @@ public class HealthBar : MonoBehaviour
 
         targetVal = newVal;
 
-        // maxValue only ever grows; resetValues does not clear it.
+        // maxValue only grows within a game; resetValues clears it.
         if (targetVal > maxValue)
         {
             maxValue = targetVal;
@@ -82,6 +82,7 @@ public class HealthBar : MonoBehaviour
     void resetValues()
     {
         targetVal = 0;
+        maxValue = 0;
     }
 
     public void PlayEvolvePFX()

@@ -37,7 +37,7 @@ public class IntroSequence : MonoBehaviour
             Destroy(spawnedObj);
         }
 
-        spawnedObj = Instantiate(CharacterArtLoader.GetArtObj(PlayerPrefs.GetString("selectedCharacter")).artObj.characterArtLevels[0].meshParent, playerArtLocator);
+        spawnedObj = Instantiate(CharacterArtLoader.GetSelectedCharacter().artObj.characterArtLevels[0].meshParent, playerArtLocator);
 
         spawnedObj.transform.localPosition = Vector3.zero;
         spawnedObj.transform.localScale = Vector3.one;

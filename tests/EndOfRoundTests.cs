@@ -119,8 +119,7 @@ public class EndOfRoundTests : SceneTests
     public void InterstitialShowsForAHighScoreOrByTheGameCounter()
     {
         Assert.Contains("Interstitial ad shown", Log(() => eor.IsShowInsert(50)));
-        for (int i = 0; i < 3; i++) Assert.Contains("Interstitial ad shown", Log(() => eor.IsShowInsert(10)));
-        Assert.DoesNotContain("Interstitial ad shown", Log(() => eor.IsShowInsert(10)));
+        for (int i = 0; i < 5; i++) Assert.Contains("Interstitial ad shown", Log(() => eor.IsShowInsert(10)));
     }
 
     [Fact]

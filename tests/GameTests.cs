@@ -93,9 +93,15 @@ public class GameTests : SceneTests
         Assert.Equal(0f, fill.localEulerAngles.z, 1);
         Assert.Equal(1f, fill.GetComponent<Image>().color.g, 2);
 
+        // A new game with less health than the last one starts its bar over.
         GameController.ResetGame();
+        Player.instance.level = 0;
+        Player.OnHealthChanged(0f, 20f);
         Frames(20);
-        Assert.Equal(-124f, fill.localEulerAngles.z, 1);
+        Assert.Equal(1.4f, Find("Health Bar/Bar").transform.localScale.x, 3);
+        Player.OnHealthChanged(20f, 10f);
+        Frames(20);
+        Assert.Equal(-62f, fill.localEulerAngles.z, 1);
 
         Image background = Find("Health Bar/Background").GetComponent<Image>();
         bar.SetBgColor(BuffMode.SeniorBuff);

@@ -18,11 +18,15 @@ public class MenuTests : SceneTests
         Assert.True(Active("Tank"));
     }
 
-    [Fact]
-    public void PlayStartsTheIntro()
+    [Theory]
+    [InlineData("Clownfish", "Clownfish 1(Clone)")]
+    [InlineData("Nobody", "Guppy 1(Clone)")]
+    public void PlayStartsTheIntro(string selected, string shown)
     {
+        PlayerPrefs.SetString("selectedCharacter", selected);
         Get<MainMenu>().StartGame();
 
+        Assert.Equal(shown, Find("Player Art Locator").transform.GetChild(0).name);
         Assert.Equal("ANM_IntroSequence", Get<IntroSequence>().GetComponent<Animator>().state);
         Assert.False(Active("Tank"));
         Assert.False(Active("MainNav"));
