@@ -252,13 +252,13 @@ public class EOR_UI : MonoBehaviour {
 
 		// Art is built once and reused, and rebuilt only when the selected character changes.
 		if (artObj == null) {
-			artObj = ((GameObject)Instantiate(CharacterArtLoader.GetSelectedCharacter().artObj.gameObject, fishContainer, false)).GetComponent<CharacterArt>();
+			artObj = Instantiate(CharacterArtLoader.GetSelectedCharacter().artObj.gameObject, fishContainer, false).GetComponent<CharacterArt>();
 			IcyUtils.ChangeLayersRecursively(artObj.gameObject, gameObject.layer);
 		}
 		// Check to see if the current character art is correct
 		else if (artObj.name != PlayerPrefs.GetString ("selectedCharacter")) {
 			Destroy (artObj.gameObject);
-			artObj = ((GameObject)Instantiate(CharacterArtLoader.GetSelectedCharacter().artObj.gameObject, fishContainer, false)).GetComponent<CharacterArt>();
+			artObj = Instantiate(CharacterArtLoader.GetSelectedCharacter().artObj.gameObject, fishContainer, false).GetComponent<CharacterArt>();
 			IcyUtils.ChangeLayersRecursively(artObj.gameObject, gameObject.layer);
 		}
 		// Set progression to uneaten state

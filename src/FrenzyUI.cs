@@ -26,7 +26,7 @@ public class FrenzyUI : MonoBehaviour {
 		frenzyStripObjects[0] = frenzyStripContainer;
 		for(int i = 1; i < count; i++)
 		{
-			frenzyStripObjects[i] = ((GameObject)Instantiate(frenzyStripContainer.gameObject, frenzyStripContainer.transform.parent)).GetComponent<FrenzyStrip>();
+			frenzyStripObjects[i] = Instantiate(frenzyStripContainer.gameObject, frenzyStripContainer.transform.parent).GetComponent<FrenzyStrip>();
 		}
 		UICount = count;
 	}

@@ -175,7 +175,7 @@ public class HatchingUI : MonoBehaviour
     //Used by Hatch button - onClick
     public void HatchButtonAction()
     {
-        TimeValidator.Instance.TimeBasedAction(new Action(UnlockCharacter), true);
+        TimeValidator.Instance.TimeBasedAction(UnlockCharacter, true);
     }
 
     /// <summary>

@@ -55,7 +55,7 @@ public class HealthBar : MonoBehaviour
 
             // The scale lerps by level/cap, and a cap of 0 is treated as 1. Example: level 3 of a
             // cap of 6 with the defaults gives 1.4 + 0.5 * 0.8 = 1.8.
-            barScale = Vector3.one * Mathf.Lerp(minScale, maxScale, (float)Player.instance.level / (float)((max == 0) ? 1 : max));
+            barScale = Vector3.one * Mathf.Lerp(minScale, maxScale, (float)Player.instance.level / ((max == 0) ? 1 : max));
             barRect.localScale = barScale;
 
             if (evolvePFX)
