@@ -117,8 +117,7 @@ public class EOR_UI : MonoBehaviour {
 				throw new UnityEngine.UnityException("Can't find Panel component anywhere above '" + gameObject.name + "' in the hierarchy");
             }
 
-			PanelID panelID = panel.id;    
-			PanelManager.Instance.SwitchToScreen(panelID, PanelID.Game);
+			PanelManager.Instance.SwitchToScreen(panel.id, PanelID.Game);
 		}
 	}
 

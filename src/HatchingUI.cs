@@ -153,9 +153,6 @@ public class HatchingUI : MonoBehaviour
             AdManager.ShowVideoAd("SkipButtonAction", () => {
                 timeUntilUnlock = currentEgg.unlockTime - TimeValidator.Instance.GetRealTime();
 
-                double totalSecs = timeUntilUnlock.TotalSeconds;
-                totalSecs *= 0.80f;
-
                 // Each completed ad moves the unlock time earlier by a fixed number of minutes
                 // from settings. The result may pass the current time, which UpdateTimer treats as
                 // ready.
