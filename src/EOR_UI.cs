@@ -324,14 +324,14 @@ public class EOR_UI : MonoBehaviour {
 		for (int i = 0; i < childCount; i++) {
 			Destroy (tankButtonCharacterContainer.GetChild (i).gameObject);
 		}
-		CharacterLoaderScriptable characterArtLoader = CharacterArtLoader.GetArtObj(PlayerPrefs.GetString("selectedCharacter"));
+		CharacterLoaderScriptable selectedCharacter = CharacterArtLoader.GetArtObj(PlayerPrefs.GetString("selectedCharacter"));
 		// If not found/not set, load the first character
-		if(characterArtLoader == null)
+		if(selectedCharacter == null)
 		{
-			characterArtLoader = CharacterArtLoader.GetArtObj(0);
+			selectedCharacter = CharacterArtLoader.GetArtObj(0);
 		}
 
-		GameObject charArt = Instantiate(characterArtLoader.artObj.characterArtLevels[0].meshParent, tankButtonCharacterContainer);
+		GameObject charArt = Instantiate(selectedCharacter.artObj.characterArtLevels[0].meshParent, tankButtonCharacterContainer);
 		// The scale of 100 and the UI layer let the mesh show inside the UI button.
 		charArt.transform.localScale = Vector3.one * 100.0f;
 		IcyUtils.ChangeLayersRecursively(charArt, LayerMask.NameToLayer("UI"));

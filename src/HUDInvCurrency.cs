@@ -146,8 +146,8 @@ public abstract class HUDInvCurrency : UILabelBase
             countDownTimer -= Time.deltaTime;
             
             // Example: with a duration of 0.5 and 0.2 left, progress is 0.6 and the alpha is 0.4.
-            float lerpSpeed = (maxCurrencyBarFadeOffDuration - countDownTimer) / maxCurrencyBarFadeOffDuration;
-            float lerpedVal = Mathf.Lerp(1f, 0f, lerpSpeed);
+            float fadeProgress = (maxCurrencyBarFadeOffDuration - countDownTimer) / maxCurrencyBarFadeOffDuration;
+            float lerpedVal = Mathf.Lerp(1f, 0f, fadeProgress);
 
             maxCurrencyBar.alpha = lerpedVal;
 

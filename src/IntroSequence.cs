@@ -69,12 +69,12 @@ public class IntroSequence : MonoBehaviour
         GameController.currentState = GameStates.Game;
         Player.instance.gameObject.SetActive(true);
 
-        string str = CharacterArtLoader.GetSelectedCharacter().VOSpawn;
+        string voSpawn = CharacterArtLoader.GetSelectedCharacter().VOSpawn;
 
         // The spawn voice line is optional per character; an empty value plays nothing.
-        if (!string.IsNullOrEmpty(str))
+        if (!string.IsNullOrEmpty(voSpawn))
         {
-            AudioController.Play(str);
+            AudioController.Play(voSpawn);
         }
     }
 }
