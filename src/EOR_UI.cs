@@ -268,7 +268,7 @@ public class EOR_UI : MonoBehaviour {
 		// Player.instance.level must be a valid index into characterArtLevels.
 		artObj.characterArtLevels[Player.instance.level].artGO.SetActive(true);
 
-		scaleVal = depleteScaleCurve.Evaluate(Player.instance.Level / (float)Player.instance.GetLevelCap());
+		scaleVal = depleteScaleCurve.Evaluate(Player.instance.level / (float)Player.instance.GetLevelCap());
 		artObj.transform.localScale = Vector3.one * scaleVal;
 
 		PopulateTankButtonCharacter();

@@ -20,8 +20,6 @@ public class Player : MonoBehaviour
     // Experience needed for each level.
     public AnimationCurve experienceCurve;
 
-    public int Level { get { return level; } }
-
     void Awake()
     {
         instance = this;
