@@ -37,7 +37,7 @@ public static class Scene
         return go;
     }
 
-    static T Add<T>(Transform parent, string name) where T : Component => (T)Obj(parent, name, typeof(T)).GetComponent(typeof(T));
+    static T Add<T>(Transform parent, string name) where T : Component => Obj(parent, name, typeof(T)).GetComponent<T>();
 
     static GameObject Hidden(Transform parent, string name)
     {
@@ -53,7 +53,7 @@ public static class Scene
         return label;
     }
 
-    static Button Btn(Transform parent, string name) => (Button)Obj(parent, name, typeof(Image), typeof(Button)).GetComponent(typeof(Button));
+    static Button Btn(Transform parent, string name) => Obj(parent, name, typeof(Image), typeof(Button)).GetComponent<Button>();
 
     static Transform Screen(Transform parent, PanelID id, params Type[] components)
     {
